@@ -1,0 +1,12 @@
+namespace DorreVik.Addresses.Resolution;
+
+public enum CatalogStatus
+{
+    Exact,
+    Partial,
+    NotFound,
+    Invalid,
+    RateLimited,
+    Unauthorized,
+    Unavailable
+}

@@ -1,0 +1,11 @@
+namespace DorreVik.Addresses.Resolution;
+
+public enum GeocodeAccuracy
+{
+    Unknown,
+    Exact,
+    Near,
+    Street,
+    Locality,
+    Area
+}
